@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class ShowHide : MonoBehaviour {
+
+    public GameObject[] menu;
+    public GameObject btn1, btn2;
+    bool b; int i;
+
+    void Update()
+    {
+        b = false;
+        foreach (GameObject m in menu)
+        {
+            if (m.activeSelf) b = true;
+        }
+        // Both buttons stay visible while any menu is active; SetActive is called only when the
+        // state changes.
+        if (b)
+        {
+            if (!btn1.activeSelf) btn1.SetActive(true);
+            if (!btn2.activeSelf) btn2.SetActive(true);
+        }
+        else
+        {
+            if (btn1.activeSelf) btn1.SetActive(false);
+            if (btn2.activeSelf) btn2.SetActive(false);
+        }
+        
+    }
+}

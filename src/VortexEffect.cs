@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+[AddComponentMenu("Image Effects/Vortex")]
+public class VortexEffect : ImageEffectBase
+{
+	public Vector2 radius = new Vector2(0.4f,0.4f);
+	public float angle = 50;
+	public Vector2 center = new Vector2(0.5f,0.5f);
+	
+	// Called by camera to apply image effect
+	void OnRenderImage (RenderTexture source, RenderTexture destination)
+	{
+		// Same call as TwirlEffect; the wider default radius of 0.4 is the only difference.
+		ImageEffects.RenderDistortion (material, source, destination, angle, center, radius);
+	}
+}
