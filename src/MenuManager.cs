@@ -151,17 +151,15 @@ public class MenuManager : MonoBehaviour
 	{
 		bool bSoundAudio;
 
-		// The toggle reads and writes the "pause" key, not "sound", so this choice is not the one
-		// PlayerPrefsLoad restores.
-		if (PlayerPrefs.GetInt("pause") == 0)
+		if (PlayerPrefs.GetInt("sound") == 0)
 		{
-			PlayerPrefs.SetInt("pause", 1);
+			PlayerPrefs.SetInt("sound", 1);
 			bSoundAudio=true;
 			ImageSoundButton.sprite = SoundEnabled;
 		}
 		else
 		{
-			PlayerPrefs.SetInt("pause", 0);
+			PlayerPrefs.SetInt("sound", 0);
 			bSoundAudio=false;
 			ImageSoundButton.sprite = SoundDisabled;
 		}

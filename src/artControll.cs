@@ -49,5 +49,6 @@ public class artControll : MonoBehaviour {
 		}
 	}
 	public void Shot(){
+		Instantiate (shotPart, shotPos.position, shotPos.rotation);
 	}
 }
