@@ -25,7 +25,7 @@ public static class Host
 		Scenes.Register();
 		Engine.quit = false;
 		if (first == null) SceneManager.LoadScene(0); else SceneManager.LoadScene(first);
-		Engine.Frame(0);
+		SceneManager.LoadPending();
 	}
 
 	internal static void Loaded(string name)

@@ -91,6 +91,8 @@ public static class Scenes
 		menu.CameraMain = cam.GetComponent<Camera>();
 		menu.CameraAudioListener = cam.GetComponent<AudioListener>();
 		Button start = Btn("btnStart", main.transform, menu, "btnStart"), quit = Btn("btnQuit", main.transform, menu, "btnQuit");
+		start.transform.localPosition = new Vector3(-200, 0, 0);
+		quit.transform.localPosition = new Vector3(200, 0, 0);
 		menu.ImageSoundButton = Btn("btnSound", main.transform, menu, "btnSoundOnOff").GetComponent<Image>();
 		menu.SoundEnabled = new Sprite { name = "sound on" };
 		menu.SoundDisabled = new Sprite { name = "sound off" };
@@ -322,7 +324,7 @@ public static class Scenes
 			ai.moneyInfo = money;
 			SetTarg steer = e.AddComponent<SetTarg>();
 			steer.MaxSpeed = 20 + 5 * l;
-			steer.Turning = 5;
+			steer.Turning = 20;
 			Engine.Prefab(e);
 			gc.enemys[l - 1] = e;
 		}

@@ -12,12 +12,15 @@ public class rocketAi : MonoBehaviour {
 
 	void Update () {
 		// A target that is gone (its ship sank) ends the flight where the rocket is.
-		if (aimPos == null || Vector3.Distance (transform.position, aimPos.position) < 1) {
+		if (aimPos == null) {
 			Explode ();
 			return;
 		}
 		transform.rotation = Quaternion.LookRotation (aimPos.position - transform.position);
 		transform.position = Vector3.MoveTowards (transform.position, aimPos.position, speed * Time.deltaTime);
+		if (Vector3.Distance (transform.position, aimPos.position) < 1) {
+			Explode ();
+		}
 	}
 
 	void Explode () {

@@ -166,7 +166,7 @@ namespace UnityEngine
 		public Vector3 velocity;
 	}
 
-	/// <summary>Goes straight to its destination; the frame moves its object by velocity, on the water's plane.</summary>
+	/// <summary>Goes straight to its destination; the frame moves and turns its object by velocity, on the water's plane.</summary>
 	public class NavMeshAgent : Behaviour
 	{
 		public Vector3 velocity;

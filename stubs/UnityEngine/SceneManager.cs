@@ -14,7 +14,8 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(int index) => pending = index;
 		public static void LoadScene(string name) => pending = scenes.FindIndex(s => s.name == name);
 
-		internal static void LoadPending()
+		/// <summary>Loads the scene asked for, if any: the frame calls it last, the host at the start.</summary>
+		public static void LoadPending()
 		{
 			if (pending < 0) return;
 			Action build = scenes[pending].build;
