@@ -123,5 +123,14 @@ public static class Host
 			foreach (var c in clicks.Where(c => c.button == b)) seen.Add("press " + c.target.gameObject.name + " " + c.method);
 			if (seen.Count > 0) Console.WriteLine("  " + g.name + ": " + string.Join(", ", seen));
 		}
+		// The battle's view: where each enemy is, and where to click to aim at it.
+		PlayerControl pc = UnityEngine.Object.FindObjectOfType<PlayerControl>();
+		if (!pc) return;
+		foreach (enemyAI e in UnityEngine.Object.FindObjectsOfType<enemyAI>())
+		{
+			Vector3 p = pc.cam.WorldToScreenPoint(e.transform.position);
+			bool seen = p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
+			Console.WriteLine($"  {e.name}: {Vector3.Distance(e.transform.position, pc.transform.position):0} away" + (seen ? $", on screen at {p.x:0} {p.y:0}" : ""));
+		}
 	}
 }

@@ -255,7 +255,7 @@ public static class Scenes
 			PlayerControl pc = ship.AddComponent<PlayerControl>();
 			pc.maxHealth = 100 + 50 * i;
 			pc.damageShip = 20 + 10 * i;
-			pc.speedRocket = 60 + 10 * i;
+			pc.speedRocket = 120 + 10 * i;
 			pc.reloadTime = 3;
 			pc.speedRotateShip = 0.2f;
 			pc.minDistance = 100;
@@ -306,7 +306,7 @@ public static class Scenes
 		fade.Life = 2;
 		fade.IsUnscaledTimer = true;
 		Engine.Prefab(money);
-		GameObject enemyRocket = Rocket("EnemyRocket", 80, 10);
+		GameObject enemyRocket = Rocket("EnemyRocket", 80, 5);
 		gc.enemys = new GameObject[4];
 		for (int l = 1; l <= 4; l++)
 		{
@@ -319,11 +319,11 @@ public static class Scenes
 			ai.aimTarget = Go("EnemyAim", e.transform);
 			ai.art = new[] { Go("Gun1", e.transform).transform, Go("Gun2", e.transform).transform };
 			ai.eInfo = info;
-			ai.attackRateTimeMax = 3;
+			ai.attackRateTimeMax = 4;
 			ai.star = Go("Star", e.transform);
 			ai.moneyInfo = money;
 			SetTarg steer = e.AddComponent<SetTarg>();
-			steer.MaxSpeed = 20 + 5 * l;
+			steer.MaxSpeed = 10 + 5 * l;
 			steer.Turning = 20;
 			Engine.Prefab(e);
 			gc.enemys[l - 1] = e;

@@ -171,7 +171,7 @@ public class GameTests
 		PlayerControl pc = Find<PlayerControl>();
 		Assert.Equal("Ship2", pc.gameObject.name);
 		Assert.Equal(50, pc.damageShip);
-		Assert.Equal(78, pc.speedRocket);
+		Assert.Equal(138, pc.speedRocket);
 	}
 
 	[Fact]

@@ -92,10 +92,20 @@ namespace UnityEngine
 		/// <summary>What the camera drew last frame, after its image effects.</summary>
 		public RenderTexture rendered;
 
+		// A perspective camera at its transform; the screen's height spans fieldOfView.
+		float Slope => (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
+
 		public Ray ScreenPointToRay(Vector3 point)
 		{
-			float t = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2), w = Screen.width, h = Screen.height;
+			float t = Slope, w = Screen.width, h = Screen.height;
 			return new Ray(transform.position, transform.rotation * new Vector3((2 * point.x / w - 1) * t * w / h, (2 * point.y / h - 1) * t, 1));
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			float t = Slope, w = Screen.width, h = Screen.height;
+			Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			return new Vector3((v.x / v.z / (t * w / h) + 1) * w / 2, (v.y / v.z / t + 1) * h / 2, v.z);
 		}
 	}
 
