@@ -43,6 +43,15 @@ public static class Host
 	{
 		string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length == 0) return;
+		try { Run(a); }
+		catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is InvalidCastException)
+		{
+			Console.WriteLine("cannot read \"" + line + "\": " + e.Message);
+		}
+	}
+
+	static void Run(string[] a)
+	{
 		switch (a[0])
 		{
 			case "wait":
@@ -87,7 +96,7 @@ public static class Host
 			{
 				MethodInfo m = c.GetType().GetMethod(method);
 				if (m == null) continue;
-				object[] args = m.GetParameters().Select(p => Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+				object[] args = m.GetParameters().Select(p => Convert.ChangeType(arg ?? "", p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
 				try { m.Invoke(c, args); }
 				catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
 				return;
