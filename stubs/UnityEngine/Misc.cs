@@ -114,7 +114,7 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
 		{
 			hit = default;
-			foreach (BoxCollider b in Engine.Boxes())
+			foreach (BoxCollider b in Engine.Live<BoxCollider>())
 				if (b.Hit(ray, out float d) && d <= maxDistance && (hit.collider == null || d < hit.distance))
 					hit = new RaycastHit { point = ray.origin + ray.direction * d, distance = d, collider = b };
 			return hit.collider != null;
