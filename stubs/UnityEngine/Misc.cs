@@ -204,7 +204,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool isPlaying;
 		public void Play() => isPlaying = true;
 		public void PlayOneShot(AudioClip shot) => isPlaying = true;
