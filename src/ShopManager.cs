@@ -38,7 +38,8 @@ public class ShopManager : MonoBehaviour {
 		}
 
 		// shipsCount counts ships bought beyond the first, so ships 0 to shipsCount are marked
-		// owned; with shipsCount 0 only ship 0 is. The last owned ship ends up shown and selected.
+		// owned; with shipsCount 0 only ship 0 is. The last owned ship ends up shown; the saved
+		// choice stays selected.
 		for (int i = 0; i <= shipsCount; i++) {
 			boughtShips [i] = true;
 			shipImage.sprite = shipSprites [i];
@@ -50,6 +51,7 @@ public class ShopManager : MonoBehaviour {
 			btnShipBuy.GetComponent<Image> ().color = Color.white;
 			idShipSelected = i;
 		}
+		idShipSelected = PlayerPrefs.GetInt ("sheepId");
 
 		// Makes lvlUpgrade + 1 bought buttons plus one purchasable button; with lvlUpgrade 2 that
 		// is three bought and one at 100 + 50 * 2 = 200.
@@ -96,7 +98,6 @@ public class ShopManager : MonoBehaviour {
 				}
 			} else {
 				btnShipBuy.interactable = false;
-				idShipSelected = idShip;
 				btnShipBuyText.text = "LOCKED";
 				btnShipBuy.GetComponent<Image> ().color = Color.red;
 			}
@@ -156,7 +157,6 @@ public class ShopManager : MonoBehaviour {
 				}
 			} else {
 				btnShipBuy.interactable = false;
-				idShipSelected = idShip;
 				btnShipBuyText.text = "LOCKED";
 				btnShipBuy.GetComponent<Image> ().color = Color.red;
 			}

@@ -85,9 +85,9 @@ public class enemyAI : MonoBehaviour {
 			}
 		}
 
-		// Fires only between 100 and 700 units from the player, so it neither shoots point-blank
-		// nor from far away.
-		if (Vector3.Distance(transform.position, pl.transform.position) <= 700 && Vector3.Distance(transform.position, pl.transform.position) >= 100) {
+		// Fires only while afloat and between 100 and 700 units from the player, so it neither
+		// shoots point-blank nor from far away.
+		if (currentHealth > 0 && Vector3.Distance(transform.position, pl.transform.position) <= 700 && Vector3.Distance(transform.position, pl.transform.position) >= 100) {
 			attackRate -= Time.deltaTime;
 			if (attackRate <= 0) {
 				Shot ();

@@ -127,11 +127,14 @@ public class GameTests
 	public void ShopSellsShipsInOrderAndSavesTheChoice()
 	{
 		Start("Menu", ("moneyAmount", 1000));
-		Do("wait 0.04", "press Shop ChangeShip -1", "wait 0.04");
 		ShopManager shop = Find<ShopManager>();
+		Do("wait 0.04", "press Shop ChangeShip -1");
+		Assert.Equal(0, shop.idShipSelected);
+		Do("wait 0.04");
 		Assert.NotNull(Go("Ship3"));
 		Assert.Equal("750", shop.shipPrice.text);
 		Assert.Equal("LOCKED", shop.btnShipBuyText.text);
+		Assert.Equal(0, shop.idShipSelected);
 		Do("press Shop ChangeShip 1", "press Shop ChangeShip 1", "wait 0.04");
 		Assert.Equal("500", shop.shipPrice.text);
 		Assert.Equal("BUY", shop.btnShipBuyText.text);
@@ -143,6 +146,9 @@ public class GameTests
 		Do("press Shop ChangeShip -1", "wait 0.04", "press Shop BuyShip");
 		Assert.Equal(0, Saved("sheepId"));
 		Assert.Equal(500, Saved("moneyAmount"));
+		Host.Begin("Menu");
+		Do("wait 0.04");
+		Assert.Equal(0, Saved("sheepId"));
 	}
 
 	[Fact]
@@ -235,6 +241,10 @@ public class GameTests
 		e.currentHealth = 0;
 		Do("wait 0.04");
 		Assert.Equal("+" + 20 * e.lvlEnemy, Find<upMe>().moneyText.text);
+		int flying = All<rocketAi>().Length;
+		e.attackRate = 0;
+		Do("wait 0.04");
+		Assert.True(All<rocketAi>().Length <= flying);
 		Do("wait 6");
 		Assert.Equal(1, Find<GameController>().currentKill);
 		Assert.Equal(10 + 20 * e.lvlEnemy, Saved("moneyAmount"));
