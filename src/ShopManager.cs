@@ -30,6 +30,7 @@ public class ShopManager : MonoBehaviour {
 		money = PlayerPrefs.GetInt ("moneyAmount");
 		shipsCount = PlayerPrefs.GetInt ("shipsCount");
 		lvlUpgrade = PlayerPrefs.GetInt ("lvlUpgrade");
+		idShipSelected = PlayerPrefs.GetInt ("sheepId");
 	}
 
 	void Start () {
@@ -38,8 +39,8 @@ public class ShopManager : MonoBehaviour {
 		}
 
 		// shipsCount counts ships bought beyond the first, so ships 0 to shipsCount are marked
-		// owned; with shipsCount 0 only ship 0 is. The last owned ship ends up shown; the saved
-		// choice stays selected.
+		// owned; with shipsCount 0 only ship 0 is. The last owned ship ends up shown; the ship
+		// selected is the saved choice.
 		for (int i = 0; i <= shipsCount; i++) {
 			boughtShips [i] = true;
 			shipImage.sprite = shipSprites [i];
@@ -49,9 +50,7 @@ public class ShopManager : MonoBehaviour {
 			btnShipBuyText.text = "SELECTED";
 			btnShipBuy.interactable = false;
 			btnShipBuy.GetComponent<Image> ().color = Color.white;
-			idShipSelected = i;
 		}
-		idShipSelected = PlayerPrefs.GetInt ("sheepId");
 
 		// Makes lvlUpgrade + 1 bought buttons plus one purchasable button; with lvlUpgrade 2 that
 		// is three bought and one at 100 + 50 * 2 = 200.
