@@ -119,7 +119,7 @@ public class MenuManager : MonoBehaviour
 
 			for (int i = 2; i <= LevelMax; i++)
 			{
-				GameObject LevelObj = (GameObject)Instantiate(LevelButton);
+				GameObject LevelObj = Instantiate(LevelButton);
 				// Setting the parent keeps world scale, so localScale is reset to 1 right after.
 				LevelObj.transform.parent = PanelLevels.transform;
 				LevelObj.name = "btnLevel" + i;

@@ -17,8 +17,8 @@ public class Resizer : MonoBehaviour
     public void ResizeGUI()
     {
         k = w / h;
-        cw = (float)Screen.width;
-        ch = (float)Screen.height;
+        cw = Screen.width;
+        ch = Screen.height;
         ck = cw / ch;
         for (int i = 0; i < btn.Length; i++)
         {

@@ -175,7 +175,7 @@ public class ShopManager : MonoBehaviour {
 
 	public void BuyShip(){
 		// Ship 0 needs no purchase; choosing it only selects it and saves.
-		if (idShip > 0f) {
+		if (idShip > 0) {
 			if (boughtShips [idShip] == false && boughtShips [idShip - 1] == true) {
 				if (money >= (250 + 250 * idShip)) {
 					shipsCount++;

@@ -31,7 +31,7 @@ public class enemyAI : MonoBehaviour {
 
 		pl = FindObjectOfType<PlayerControl> ();
 		nagent = GetComponent<NavMeshAgent> ();
-		ss = (GameObject)Instantiate (eInfo);
+		ss = Instantiate (eInfo);
 		ss.transform.parent = FindObjectOfType<infoEnemy> ().transform;
 		hpBar = ss.GetComponent<healthEnemy> ().barEnemy.GetComponent<Image> ();
 		ss.transform.localPosition = Vector3.zero;
@@ -66,7 +66,7 @@ public class enemyAI : MonoBehaviour {
 			// The agent is destroyed later in this frame, so this branch runs once and the money
 			// popup appears only once.
 			if (nagent != null) {
-				GameObject moneyPls = (GameObject)Instantiate (moneyInfo);
+				GameObject moneyPls = Instantiate (moneyInfo);
 				moneyPls.transform.SetParent (gc.wndWin.transform.parent, false);
 				moneyPls.GetComponent<upMe> ().moneyText.text = "+" + (20 * lvlEnemy).ToString ();
 			}
