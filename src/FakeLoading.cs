@@ -8,7 +8,7 @@ public class FakeLoading : MonoBehaviour
 	private float percent;
 	private float time;
 	private float speed;
-	private float fs;
+	private float speedTimer;
 	
 	
 	public float FakeLoadingTime = 3;
@@ -21,11 +21,11 @@ public class FakeLoading : MonoBehaviour
 	{
 		// Speed is re-rolled between 0.1 and 3 at uneven intervals, so the bar advances in bursts;
 		// it stays at 0 until the first roll.
-		fs += Time.deltaTime * Random.Range(0.25f,1.5f);
-		if (fs > 1 )
+		speedTimer += Time.deltaTime * Random.Range(0.25f,1.5f);
+		if (speedTimer > 1 )
 		{
 			speed = Random.Range(0.1f,3f);
-			fs = 0;
+			speedTimer = 0;
 		}
 		time += Time.deltaTime * speed;
 		percent = time / FakeLoadingTime;

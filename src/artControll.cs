@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class artControll : MonoBehaviour {
 	public Transform aimTr;
 	public float DistanceZ;
-	private float distasceCOCO;
+	private float currentDistance;
 	private Vector3 posZ;
 	private PlayerControl pl;
 	public int MaxY;
@@ -32,14 +32,14 @@ public class artControll : MonoBehaviour {
 
 		// The 1-unit dead band stops the marker from jittering around DistanceZ; it moves at 80
 		// units per second.
-		if (DistanceZ - distasceCOCO > 1) {
-			distasceCOCO += Time.deltaTime*80;
-		} else if (DistanceZ - distasceCOCO < -1) {
-			distasceCOCO -= Time.deltaTime*80;
+		if (DistanceZ - currentDistance > 1) {
+			currentDistance += Time.deltaTime*80;
+		} else if (DistanceZ - currentDistance < -1) {
+			currentDistance -= Time.deltaTime*80;
 		}
 
 		posZ = aimTr.localPosition;
-		posZ.z = distasceCOCO;
+		posZ.z = currentDistance;
 		aimTr.localPosition = posZ;
 		// The marker turns red when the aimed point is within 100 units of the gun.
 		if (Vector3.Distance (transform.position, aimTr.position) <= 100) {

@@ -6,10 +6,10 @@ using UnityEngine.UI;
 /// </summary>
 public class damageView : MonoBehaviour {
 	private float timeForDiactive;
-	private Image ik;
+	private Image im;
 	public Image chk;
 	void Start () {
-		ik = GetComponent<Image> ();
+		im = GetComponent<Image> ();
 		timeForDiactive = 1f;
 	}
 	void OnEnable(){
@@ -19,7 +19,7 @@ public class damageView : MonoBehaviour {
 	void Update () {
 		// Dividing by 2 makes alpha fall from 1 to 0 in two seconds.
 		timeForDiactive -= Time.deltaTime / 2;
-		ik.color = new Color (1, 0, 0,timeForDiactive);
+		im.color = new Color (1, 0, 0,timeForDiactive);
 		chk.color = new Color (1, 0, 0, 0.1f * timeForDiactive);
 		if (timeForDiactive <= 0) {
 			gameObject.SetActive (false);

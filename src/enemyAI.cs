@@ -22,7 +22,7 @@ public class enemyAI : MonoBehaviour {
 	private NavMeshAgent nagent;
 	private float distance;
 	private Vector3 toThisPos;
-	private GameObject ss;
+	private GameObject infoPanel;
 	public GameObject moneyInfo;
 	private bool vis = false;
 
@@ -31,12 +31,12 @@ public class enemyAI : MonoBehaviour {
 
 		pl = FindObjectOfType<PlayerControl> ();
 		nagent = GetComponent<NavMeshAgent> ();
-		ss = Instantiate (eInfo);
-		ss.transform.parent = FindObjectOfType<infoEnemy> ().transform;
-		hpBar = ss.GetComponent<healthEnemy> ().barEnemy.GetComponent<Image> ();
-		ss.transform.localPosition = Vector3.zero;
-		ss.transform.localRotation = Quaternion.Euler (Vector3.zero);
-		ss.transform.localScale = new Vector3 (1, 1, 1);
+		infoPanel = Instantiate (eInfo);
+		infoPanel.transform.parent = FindObjectOfType<infoEnemy> ().transform;
+		hpBar = infoPanel.GetComponent<healthEnemy> ().barEnemy.GetComponent<Image> ();
+		infoPanel.transform.localPosition = Vector3.zero;
+		infoPanel.transform.localRotation = Quaternion.Euler (Vector3.zero);
+		infoPanel.transform.localScale = new Vector3 (1, 1, 1);
 
 		// The first destination is a random point up to 300 units from the player on each
 		// horizontal axis.
@@ -73,7 +73,7 @@ public class enemyAI : MonoBehaviour {
 			
 			Destroy (nagent);
 			Destroy (GetComponent<SetTarg> ());
-			Destroy (ss);
+			Destroy (infoPanel);
 			// The hull sinks one unit per second; below y = -5 the kill and reward of 20 per enemy
 			// level are saved.
 			transform.position += Vector3.up * -Time.deltaTime;
@@ -119,7 +119,7 @@ public class enemyAI : MonoBehaviour {
 			GameObject newEnemy = (GameObject)Instantiate (gameObject, newPos, Quaternion.identity);
 			newEnemy.GetComponent<enemyAI> ().currentHealth = currentHealth;
 			Destroy (this.gameObject);
-			Destroy (ss);
+			Destroy (infoPanel);
 			GetComponent<BoxCollider> ().enabled = false;
 
 		}
